@@ -23,8 +23,7 @@ public class DayCicle : MonoBehaviour
 
     #region Private variables
     /// <summary>
-    /// Captured once at construction, so the minute part never advances while the hour is read
-    /// fresh each frame.
+    /// Read from the clock once each frame, so the hour and the minute come from the same moment.
     /// </summary>
     private DateTime now = DateTime.Now;
     #endregion
@@ -59,7 +58,8 @@ public class DayCicle : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        currentHour = DateTime.Now.Hour;
+        now = DateTime.Now;
+        currentHour = now.Hour;
 
         totalMinutes = (float)(60 * 24);
         // Minutes since midnight, 0 to 1439; for example 14:30 gives 870.
