@@ -166,10 +166,10 @@ public class GardenScene
         roseAnimation.stemTextures = Textures("stem");
         Shrinkable(rose);
 
-        GameObject neck = Child(Child(Child(Child(rose, "Armature"), "Hips"), "Spine"), "Neck");
-        Child(neck, "Leaf0");
-        Child(neck, "Leaf1");
-        GameObject petals = Child(neck, "Petals");
+        GameObject spine = Child(Child(Child(rose, "Armature"), "Hips"), "Spine");
+        Child(spine, "Leaf0");
+        Child(spine, "Leaf1");
+        GameObject petals = Child(spine, "Petals");
         for (int i = 0; i < 15; i++)
         {
             Child(petals, "Petal" + i);

@@ -20,6 +20,36 @@ public static class Program
         Material skyMaterial = scene.sky.GetComponent<Renderer>().material;
         Console.WriteLine($"J2 day cycle at {DateTime.Now:HH:mm}: {DayCicle.currentDayTime}, _Blend1 {skyMaterial.GetFloat("_Blend1"):0.000}, "
             + $"_Blend2 {skyMaterial.GetFloat("_Blend2"):0.000}, _Blend3 {skyMaterial.GetFloat("_Blend3"):0.000}, fog {RenderSettings.fogColor}");
+
+        GameObject seed = scene.Seed(7);
+        GardenScene.Run(GardenScene.frameTime);
+        Console.WriteLine($"J3 seed texture: {seed.GetComponent<MeshRenderer>().materials[0].GetTexture("_MainTex").name}");
+        Console.WriteLine($"J11 sound posted as the seed spawns: {Fabric.EventManager.Instance.postedEvents.Last()}");
+        string heights = "";
+        Vector3 start = seed.transform.position;
+        for (int step = 0; step < 15; step++)
+        {
+            GardenScene.Run(0.2f);
+            heights += $" {seed.transform.position.y:0.00}";
+        }
+        Console.WriteLine($"J6 seed jump: height every 0.2 s{heights}; moved {seed.transform.position.x - start.x:0.00} along its local x");
+
+        seed.GetComponent<GrowRoseFromSeed>().growRose = true;
+        Vector3 planted = seed.transform.position;
+        GardenScene.Run(GardenScene.frameTime);
+        Transform rose = seed.transform.GetChild(0);
+        Console.WriteLine($"J4 rose from the seed: tag {rose.tag}, parent {rose.parent.gameObject.name}, stem {Texture(rose.GetChild(4))}, flower {Texture(rose.GetChild(1))}, "
+            + $"RoseNumber {rose.GetChild(2).GetComponent<RoseNumber>().roseNumber}, size {rose.localScale}; roses in the scene {GardenScene.Tagged("Rose").Length}");
+        GardenScene.Run(4f);
+        RoseAnimation roseAnimation = rose.GetComponent<RoseAnimation>();
+        AnimationState clip = rose.GetComponent<Animation>()["Take 001"];
+        Console.WriteLine($"J5 rose animation: blossoming {roseAnimation.blossoming}, clip at {clip.time:0.00} s of 4.5 frozen at speed {clip.speed}, highlight alpha {rose.GetChild(1).GetComponent<SkinnedMeshRenderer>().materials[1].GetColor("_Color").a}, "
+            + $"pistil bone {roseAnimation.pistilBone.transform.position}, flower collider {rose.GetChild(2).position}, stamen {rose.GetChild(3).position}; seed moved {GardenScene.Distance(seed.transform.position, planted):0.00} since planted");
+    }
+
+    private static string Texture(Transform part)
+    {
+        return part.GetComponent<SkinnedMeshRenderer>().material.GetTexture("_MainTex").name;
     }
 
     private static string Plants(string tag, Vector3 bed)

@@ -87,14 +87,14 @@ public class GardenTests
             float ramp = rampStartHour == 0 ? 0 : (minute - 1 + GardenScene.frameTime) / 120;
             Material material = scene.sky.GetComponent<Renderer>().material;
             Assert.Equal(dayTime, DayCicle.currentDayTime);
-            Assert.Equal(blend1 + slope1 * ramp, material.GetFloat("_Blend1"), 4);
-            Assert.Equal(blend2 + slope2 * ramp, material.GetFloat("_Blend2"), 4);
-            Assert.Equal(blend3 + slope3 * ramp, material.GetFloat("_Blend3"), 4);
+            Assert.Equal(blend1 + slope1 * ramp, material.GetFloat("_Blend1"), 1e-4f);
+            Assert.Equal(blend2 + slope2 * ramp, material.GetFloat("_Blend2"), 1e-4f);
+            Assert.Equal(blend3 + slope3 * ramp, material.GetFloat("_Blend3"), 1e-4f);
             Color[] fog = { sky.fogMidnight, sky.fogMorning, sky.fogDay, sky.fogAfternoon };
             Color expected = Color.Lerp(fog[fogFrom], fog[fogTo], ramp);
-            Assert.Equal(expected.r, RenderSettings.fogColor.r, 4);
-            Assert.Equal(expected.g, RenderSettings.fogColor.g, 4);
-            Assert.Equal(expected.b, RenderSettings.fogColor.b, 4);
+            Assert.Equal(expected.r, RenderSettings.fogColor.r, 1e-4f);
+            Assert.Equal(expected.g, RenderSettings.fogColor.g, 1e-4f);
+            Assert.Equal(expected.b, RenderSettings.fogColor.b, 1e-4f);
         }
         finally
         {
