@@ -45,6 +45,40 @@ public static class Program
         AnimationState clip = rose.GetComponent<Animation>()["Take 001"];
         Console.WriteLine($"J5 rose animation: blossoming {roseAnimation.blossoming}, clip at {clip.time:0.00} s of 4.5 frozen at speed {clip.speed}, highlight alpha {rose.GetChild(1).GetComponent<SkinnedMeshRenderer>().materials[1].GetColor("_Color").a}, "
             + $"pistil bone {roseAnimation.pistilBone.transform.position}, flower collider {rose.GetChild(2).position}, stamen {rose.GetChild(3).position}; seed moved {GardenScene.Distance(seed.transform.position, planted):0.00} since planted");
+
+        foreach (string tag in new[] { "Grass", "Wheat", "Buttercup", "Rock" })
+        {
+            GameObject tapped = GardenScene.Tagged(tag).First();
+            GardenScene.Tap(tapped);
+            string motion = "";
+            for (int step = 0; step < 12; step++)
+            {
+                GardenScene.Run(0.1f);
+                Vector3 angles = tapped.transform.localEulerAngles;
+                motion += tag == "Rock" ? $" {tapped.transform.position.y:0.00}" : $" ({angles.y:0},{angles.z:0.0})";
+            }
+            Console.WriteLine($"J7 tap on {tag}: sound {Fabric.EventManager.Instance.postedEvents.Last()}; every 0.1 s "
+                + (tag == "Rock" ? "height" : "(swing yaw, wind sway)") + motion);
+        }
+
+        GameObject grass = GardenScene.Tagged("Grass").First();
+        Vector3 size = grass.transform.localScale;
+        Vector3 place = grass.transform.position;
+        grass.GetComponent<ReplaceOrDestroy>().shrink = true;
+        string scales = "";
+        for (int step = 0; step < 6; step++)
+        {
+            GardenScene.Run(0.1f);
+            scales += $" {grass.transform.localScale.x:0.00}";
+        }
+        Console.WriteLine($"J8 shrink Grass: x scale every 0.1 s{scales} (was {size.x:0.00}); moved from {place} to {grass.transform.position}, "
+            + $"{GardenScene.Distance(grass.transform.position, new Vector3(0, 0, 0)):0.00} from the bed's centre");
+        rose.GetComponent<ReplaceOrDestroy>().shrink = true;
+        GardenScene.Run(0.6f);
+        Console.WriteLine($"J8 shrink Rose: scale {rose.localScale}, still in the scene {Host.scene.Contains(rose.gameObject)}");
+        seed.GetComponent<ReplaceOrDestroy>().shrink = true;
+        GardenScene.Run(0.3f);
+        Console.WriteLine($"J8 shrink Seed: seed in the scene {Host.scene.Contains(seed)}, its rose in the scene {Host.scene.Contains(rose.gameObject)}");
     }
 
     private static string Texture(Transform part)
