@@ -79,6 +79,48 @@ public static class Program
         seed.GetComponent<ReplaceOrDestroy>().shrink = true;
         GardenScene.Run(0.3f);
         Console.WriteLine($"J8 shrink Seed: seed in the scene {Host.scene.Contains(seed)}, its rose in the scene {Host.scene.Contains(rose.gameObject)}");
+
+        GameObject pitA = scene.Pit("PitA", 20, 4);
+        GameObject pitB = scene.Pit("PitB", 21, 30);
+        GameObject emptyPit = scene.Pit("EmptyPit", 25, null);
+        PitTrigger triggerA = pitA.GetComponent<PitTrigger>();
+        Action touch = () => GardenScene.Trigger("OnTriggerStay", pitA, pitB);
+        GardenScene.Run(GardenScene.frameTime, touch);
+        Console.WriteLine($"J9 pits touch before their roses blossom: partner {triggerA.otherPitWithRose?.name ?? "none"}, links {Links()}");
+        GardenScene.Run(0.5f, touch);
+        Console.WriteLine($"J9 pits touch with blossoming roses: PitA's partner {triggerA.otherPitWithRose.name}, its link at {triggerA.line.transform.position} (PitB at {pitB.transform.position}); "
+            + $"links {Links()}, one made by each pit");
+        Transform strand = triggerA.line.transform.GetChild(0);
+        string turns = "";
+        for (int step = 0; step < 5; step++)
+        {
+            GardenScene.Run(0.1f, touch);
+            Vector3 offset = strand.position - triggerA.line.transform.position;
+            turns += $" {MathF.Atan2(offset.z, offset.x) / Mathf.Deg2Rad:0}";
+        }
+        Console.WriteLine($"J10 link: its child's angle round the link every 0.1 s{turns} (400 degrees a second)");
+
+        GardenScene.Tap(pitA);
+        string gaps = "";
+        for (int step = 0; step < 5; step++)
+        {
+            GardenScene.Run(0.1f, touch);
+            gaps += $" {GardenScene.Distance(pitA.transform.position, pitB.transform.position):0.000}";
+        }
+        Host.ReleaseMouse();
+        GardenScene.Run(0.5f, touch);
+        Console.WriteLine($"J9 press on PitA: distance to PitB every 0.1 s{gaps}; 0.5 s after the release {GardenScene.Distance(pitA.transform.position, pitB.transform.position):0.000}; "
+            + $"the link still at PitB {GardenScene.Distance(triggerA.line.transform.position, pitB.transform.position):0.000} away");
+        GardenScene.Trigger("OnTriggerExit", pitA, pitB);
+        GardenScene.Run(GardenScene.frameTime);
+        Console.WriteLine($"J9 pits part: links {Links()}, PitA paired {triggerA.triggeredPitWithRose}");
+        GardenScene.Run(0.2f, () => GardenScene.Trigger("OnTriggerStay", emptyPit, pitB));
+        Console.WriteLine($"J9 pit without a rose touches PitB: its partner {emptyPit.GetComponent<PitTrigger>().otherPitWithRose?.name ?? "none"}, links {Links()}");
+    }
+
+    private static int Links()
+    {
+        return Host.scene.Count(g => g.name == "Link");
     }
 
     private static string Texture(Transform part)
