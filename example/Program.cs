@@ -25,13 +25,8 @@ public static class Program
         GardenScene.Run(GardenScene.frameTime);
         Console.WriteLine($"J3 seed texture: {seed.GetComponent<MeshRenderer>().materials[0].GetTexture("_MainTex").name}");
         Console.WriteLine($"J11 sound posted as the seed spawns: {Fabric.EventManager.Instance.postedEvents.Last()}");
-        string heights = "";
         Vector3 start = seed.transform.position;
-        for (int step = 0; step < 15; step++)
-        {
-            GardenScene.Run(0.2f);
-            heights += $" {seed.transform.position.y:0.00}";
-        }
+        string heights = Every(0.2f, 15, () => $"{seed.transform.position.y:0.00}");
         Console.WriteLine($"J6 seed jump: height every 0.2 s{heights}; moved {seed.transform.position.x - start.x:0.00} along its local x");
 
         seed.GetComponent<GrowRoseFromSeed>().growRose = true;
@@ -50,13 +45,8 @@ public static class Program
         {
             GameObject tapped = GardenScene.Tagged(tag).First();
             GardenScene.Tap(tapped);
-            string motion = "";
-            for (int step = 0; step < 12; step++)
-            {
-                GardenScene.Run(0.1f);
-                Vector3 angles = tapped.transform.localEulerAngles;
-                motion += tag == "Rock" ? $" {tapped.transform.position.y:0.00}" : $" ({angles.y:0},{angles.z:0.0})";
-            }
+            Transform moved = tapped.transform;
+            string motion = Every(0.1f, 12, () => tag == "Rock" ? $"{moved.position.y:0.00}" : $"({moved.localEulerAngles.y:0},{moved.localEulerAngles.z:0.0})");
             Console.WriteLine($"J7 tap on {tag}: sound {Fabric.EventManager.Instance.postedEvents.Last()}; every 0.1 s "
                 + (tag == "Rock" ? "height" : "(swing yaw, wind sway)") + motion);
         }
@@ -65,12 +55,7 @@ public static class Program
         Vector3 size = grass.transform.localScale;
         Vector3 place = grass.transform.position;
         grass.GetComponent<ReplaceOrDestroy>().shrink = true;
-        string scales = "";
-        for (int step = 0; step < 6; step++)
-        {
-            GardenScene.Run(0.1f);
-            scales += $" {grass.transform.localScale.x:0.00}";
-        }
+        string scales = Every(0.1f, 6, () => $"{grass.transform.localScale.x:0.00}");
         Console.WriteLine($"J8 shrink Grass: x scale every 0.1 s{scales} (was {size.x:0.00}); moved from {place} to {grass.transform.position}, "
             + $"{GardenScene.Distance(grass.transform.position, new Vector3(0, 0, 0)):0.00} from the bed's centre");
         rose.GetComponent<ReplaceOrDestroy>().shrink = true;
@@ -90,23 +75,12 @@ public static class Program
         GardenScene.Run(0.5f, touch);
         Console.WriteLine($"J9 pits touch with blossoming roses: PitA's partner {triggerA.otherPitWithRose.name}, its link at {triggerA.line.transform.position} (PitB at {pitB.transform.position}); "
             + $"links {Links()}, one made by each pit");
-        Transform strand = triggerA.line.transform.GetChild(0);
-        string turns = "";
-        for (int step = 0; step < 5; step++)
-        {
-            GardenScene.Run(0.1f, touch);
-            Vector3 offset = strand.position - triggerA.line.transform.position;
-            turns += $" {MathF.Atan2(offset.z, offset.x) / Mathf.Deg2Rad:0}";
-        }
+        Transform link = triggerA.line.transform;
+        string turns = Every(0.1f, 5, () => $"{MathF.Atan2((link.GetChild(0).position - link.position).z, (link.GetChild(0).position - link.position).x) / Mathf.Deg2Rad:0}", touch);
         Console.WriteLine($"J10 link: its child's angle round the link every 0.1 s{turns} (400 degrees a second)");
 
         GardenScene.Tap(pitA);
-        string gaps = "";
-        for (int step = 0; step < 5; step++)
-        {
-            GardenScene.Run(0.1f, touch);
-            gaps += $" {GardenScene.Distance(pitA.transform.position, pitB.transform.position):0.000}";
-        }
+        string gaps = Every(0.1f, 5, () => $"{GardenScene.Distance(pitA.transform.position, pitB.transform.position):0.000}", touch);
         Host.ReleaseMouse();
         GardenScene.Run(0.5f, touch);
         Console.WriteLine($"J9 press on PitA: distance to PitB every 0.1 s{gaps}; 0.5 s after the release {GardenScene.Distance(pitA.transform.position, pitB.transform.position):0.000}; "
@@ -116,6 +90,20 @@ public static class Program
         Console.WriteLine($"J9 pits part: links {Links()}, PitA paired {triggerA.triggeredPitWithRose}");
         GardenScene.Run(0.2f, () => GardenScene.Trigger("OnTriggerStay", emptyPit, pitB));
         Console.WriteLine($"J9 pit without a rose touches PitB: its partner {emptyPit.GetComponent<PitTrigger>().otherPitWithRose?.name ?? "none"}, links {Links()}");
+    }
+
+    /// <summary>
+    /// Runs the given seconds of frames the given times, reading after each run.
+    /// </summary>
+    private static string Every(float seconds, int times, Func<string> reading, Action eachFrame = null)
+    {
+        string readings = "";
+        for (int step = 0; step < times; step++)
+        {
+            GardenScene.Run(seconds, eachFrame);
+            readings += " " + reading();
+        }
+        return readings;
     }
 
     private static int Links()
