@@ -62,10 +62,10 @@ namespace UnityEngine
             {
                 animation.Advance(deltaTime);
             }
-            foreach (GameObject gone in destroyed)
+            foreach (GameObject gone in destroyed.SelectMany(Hierarchy).ToList())
             {
                 gone.transform.SetParent(null);
-                scene.RemoveAll(g => Hierarchy(gone).Contains(g));
+                scene.Remove(gone);
             }
             destroyed.Clear();
             Input.leftButtonReleased = false;
