@@ -135,6 +135,15 @@ public class GardenScene
         return MathF.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
     }
 
+    /// <summary>
+    /// The direction from one point to another seen from above, in degrees from the x axis.
+    /// </summary>
+    public static float Bearing(Vector3 from, Vector3 to)
+    {
+        Vector3 d = to - from;
+        return MathF.Atan2(d.z, d.x) / Mathf.Deg2Rad;
+    }
+
     private static GameObject GardenObject(string tag, bool plant)
     {
         GameObject prefab = new GameObject(tag) { tag = tag };

@@ -76,7 +76,7 @@ public static class Program
         Console.WriteLine($"J9 pits touch with blossoming roses: PitA's partner {triggerA.otherPitWithRose.name}, its link at {triggerA.line.transform.position} (PitB at {pitB.transform.position}); "
             + $"links {Links()}, one made by each pit");
         Transform link = triggerA.line.transform;
-        string turns = Every(0.1f, 5, () => $"{MathF.Atan2((link.GetChild(0).position - link.position).z, (link.GetChild(0).position - link.position).x) / Mathf.Deg2Rad:0}", touch);
+        string turns = Every(0.1f, 5, () => $"{GardenScene.Bearing(link.position, link.GetChild(0).position):0}", touch);
         Console.WriteLine($"J10 link: its child's angle round the link every 0.1 s{turns} (400 degrees a second)");
 
         GardenScene.Tap(pitA);

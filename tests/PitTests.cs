@@ -67,7 +67,7 @@ public class PitTests
         GameObject pitB = scene.Pit("PitB", 21, 30);
         GardenScene.Run(1f, () => GardenScene.Trigger("OnTriggerStay", pitA, pitB));
         Transform link = pitA.GetComponent<PitTrigger>().line.transform;
-        Func<float> angle = () => MathF.Atan2((link.GetChild(0).position - link.position).z, (link.GetChild(0).position - link.position).x) / Mathf.Deg2Rad;
+        Func<float> angle = () => GardenScene.Bearing(link.position, link.GetChild(0).position);
 
         pitB.transform.position = new Vector3(22, 0, 3);
         float before = angle();
