@@ -83,6 +83,7 @@ public class PitTrigger : MonoBehaviour
                 instantiateLineRenderer = false;
                 //no more dna connection...
                 triggeredPitWithRose = false;
+                followPitWithRose = false;
             }
         }
     }

@@ -95,9 +95,9 @@ public class Wobble : MonoBehaviour
             wobbleSpd += -k1 * wobbleSpd - k2 * wobble;
             wobble += wobbleSpd;
             // Multiplying the base angles means an axis with a base angle of 0 never wobbles.
-            rot.x = baseRot.x * (2.0f + wobble);
-            rot.z = baseRot.z * (2.0f + wobble);
-            rot.y = baseRot.y * (2.0f - wobble);
+            rot.x = baseRot.x * (1.0f + wobble);
+            rot.z = baseRot.z * (1.0f + wobble);
+            rot.y = baseRot.y * (1.0f - wobble);
             transform.localEulerAngles = rot;
 
             //plant wobbles every frame at low speed to simulate wind (sinus)...

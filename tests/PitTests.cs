@@ -45,6 +45,10 @@ public class PitTests
         GardenScene.Run(GardenScene.frameTime);
         Assert.Equal(0, Links());
         Assert.False(triggerA.triggeredPitWithRose);
+        float parted = gap();
+        GardenScene.Tap(pitA);
+        GardenScene.Run(0.5f);
+        Assert.Equal(parted, gap());
     }
 
     [Fact]

@@ -12,13 +12,14 @@ public class TapTests
     public void TapSwingsPlantsAndBouncesRocksWithTheirSounds()
     {
         new GardenScene();
-        GardenScene.Run(0.1f);
         Transform plant = GardenScene.Tagged("Grass").First(g => g.transform.localEulerAngles.y > 10).transform;
         Transform rock = GardenScene.Tagged("Rock").First().transform;
         Vector3 plantPlace = plant.position;
         float restYaw = plant.localEulerAngles.y;
         float restHeight = rock.position.y;
         Quaternion rockTurn = rock.rotation;
+        GardenScene.Run(0.1f);
+        Assert.Equal(restYaw, plant.localEulerAngles.y, 1);
         float sway = plant.localEulerAngles.z;
 
         GardenScene.Tap(plant.gameObject);
