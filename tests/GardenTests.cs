@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The garden (J1), the day cycle (J2) and the sounds (J11).
+/// The garden, the day cycle and the sounds.
 /// </summary>
 public class GardenTests
 {

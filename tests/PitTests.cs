@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Pits with blossoming roses pair, drag and part (J9); their link follows and spins (J10).
+/// Pits with blossoming roses pair, drag and part; their link follows and spins.
 /// </summary>
 public class PitTests
 {

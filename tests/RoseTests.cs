@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Seeds and roses: the seed texture (J3), the rose grown from a planted seed (J4), its
-/// animation (J5) and the seed's jump (J6).
+/// Seeds and roses: the seed texture, the rose grown from a planted seed, its
+/// animation and the seed's jump.
 /// </summary>
 public class RoseTests
 {

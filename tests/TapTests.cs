@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Taps: plants wobble and rocks bounce with their sounds (J7); tapped things shrink and are
-/// replaced, destroyed or left at zero (J8).
+/// Taps: plants wobble and rocks bounce with their sounds; tapped things shrink and are
+/// replaced, destroyed or left at zero.
 /// </summary>
 public class TapTests
 {
