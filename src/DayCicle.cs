@@ -61,9 +61,9 @@ public class DayCicle : MonoBehaviour
         now = DateTime.Now;
         currentHour = now.Hour;
 
-        totalMinutes = (float)(60 * 24);
+        totalMinutes = 60 * 24;
         // Minutes since midnight, 0 to 1439; for example 14:30 gives 870.
-        currentMinute = (float)now.Minute + (currentHour * 60);
+        currentMinute = now.Minute + (currentHour * 60);
 
         startPercentage = ((currentMinute - 1) / totalMinutes);
         currentPercentage = currentMinute / totalMinutes;
@@ -206,8 +206,8 @@ public class DayCicle : MonoBehaviour
         }
         #endregion
         #region Time: From 22.00-23.59
-        // Upper bound 1440 is inclusive, though the minute count never reaches it.
-        if (currentMinute >= 1320 && currentMinute <= 1440)
+        // Upper bound totalMinutes (1440) is inclusive, though the minute count never reaches it.
+        if (currentMinute >= 1320 && currentMinute <= totalMinutes)
         {
             currentDayTime = DayTime.midnight;
             GetComponent<Renderer>().material.SetFloat("_Blend1", 0);
