@@ -36,12 +36,12 @@ public class PitTrigger : MonoBehaviour
                 GameObject otherPit = other.gameObject; //pit 1
                 // Assumes each pit's first child has its own child holding RoseAnimation; other
                 // layouts throw.
-                GameObject roseHere = otherPit.gameObject.transform.GetChild(0).gameObject; //pit 1 / tapShape
-                GameObject roseThere = roseHere.gameObject.transform.GetChild(0).gameObject; //pit 1 / tapShape / rosePotShape
+                GameObject otherTapShape = otherPit.gameObject.transform.GetChild(0).gameObject; //pit 1 / tapShape
+                GameObject otherRose = otherTapShape.gameObject.transform.GetChild(0).gameObject; //pit 1 / tapShape / rosePotShape
                 //this pit...
-                GameObject roseHereThis = transform.GetChild(0).transform.GetChild(0).transform.gameObject;
+                GameObject thisRose = transform.GetChild(0).transform.GetChild(0).transform.gameObject;
                 //if both roses are blossoming...
-                if (roseThere.GetComponent<RoseAnimation>().blossoming && roseHereThis.transform.GetComponent<RoseAnimation>().blossoming)
+                if (otherRose.GetComponent<RoseAnimation>().blossoming && thisRose.transform.GetComponent<RoseAnimation>().blossoming)
                 {
                     //follow the other pit...
                     otherPitWithRose = other.gameObject;
