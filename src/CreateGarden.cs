@@ -22,20 +22,19 @@ public class CreateGarden : MonoBehaviour
 
         for (int i = 0; i < numObjects; i++)
         {
-            // This local radius hides the field; it only sets a uniform scale between 0.1 and 0.6
-            // for each ring object.
-            float radius = Random.Range(0.1f, 0.6f);
+            // A uniform scale between 0.1 and 0.6 for each ring object.
+            float scale = Random.Range(0.1f, 0.6f);
 
             Vector3 pos = RandomCircle(center, 5.0f);
             // Turns each object's forward axis toward the ring centre.
             Quaternion rot = Quaternion.FromToRotation(Vector3.forward, center - pos);
             GameObject instance = Instantiate(prefab, pos, rot);
-            instance.transform.localScale = new Vector3(radius, radius, radius);
+            instance.transform.localScale = new Vector3(scale, scale, scale);
             
         }
         // Half the x scale is used as the bed radius, so a bed scaled 10 gives radius 5.
         radius = transform.localScale.x / 2f;
-        // With radius 5 this gives 23 grass (22.5 rounds to even 22 under Mathf.RoundToInt), 8
+        // With radius 5 this gives 22 grass (22.5 rounds to even 22 under Mathf.RoundToInt), 8
         // buttercups and 15 wheat; the inspector counts are overwritten here.
         numOfGrass = Mathf.RoundToInt(radius * 4.5f);
         numOfButtercups = Mathf.RoundToInt(radius * 1.5f);
