@@ -20,8 +20,8 @@ public class Wobble : MonoBehaviour
     float k2 = 0.05f;
     private float squeeze;
     private float squeezeSpeed;
-    private Vector3 baseScale;
-    private Vector3 scale;
+    private Vector3 basePosition;
+    private Vector3 position;
     public Vector3 startRot;
     public Vector3 newRot;
     private GameObject audioScritsObject;
@@ -42,10 +42,9 @@ public class Wobble : MonoBehaviour
         amplitude = Random.Range(5f, 10f);
         if (rock)
         {
-            // For rocks this stores the position despite the name, so the spring scales the world
-            // height.
-            baseScale = transform.position;
-            scale = baseScale;
+            // The rock's spring scales its world height.
+            basePosition = transform.position;
+            position = basePosition;
         }
 
         // Kick speeds given on tap; the rock's larger kick gives a visible bounce.
@@ -112,8 +111,8 @@ public class Wobble : MonoBehaviour
             squeezeSpeed += -k1 * squeezeSpeed - k2 * squeeze;
             squeeze += squeezeSpeed;
             // With a negative kick squeeze goes negative first, so the rock rises before settling.
-            scale.y = baseScale.y * (1f - squeeze);
-            transform.position = scale;
+            position.y = basePosition.y * (1f - squeeze);
+            transform.position = position;
         }
     }
 
