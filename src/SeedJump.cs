@@ -14,11 +14,11 @@ public class SeedJump : MonoBehaviour
     private float jumpSpeed = 10.5f;
     private float jumpHeight = 5f;
     private float randomXPos;
-    private GameObject audioScritsObject;
+    private GameObject audioScriptsObject;
 
     private void Awake()
     {
-        audioScritsObject = GameObject.Find("AudioScripts");
+        audioScriptsObject = GameObject.Find("AudioScripts");
     }
 
     void Start()
@@ -33,7 +33,7 @@ public class SeedJump : MonoBehaviour
         
         // Requires an AudioScripts object carrying FabricCommunicatorAudio, and the sound plays
         // even when jump is off.
-        audioScritsObject.GetComponent<FabricCommunicatorAudio>().PlayAudioSpawnSeedFromGround();
+        audioScriptsObject.GetComponent<FabricCommunicatorAudio>().PlayAudioSpawnSeedFromGround();
     }
 
     void Update()

@@ -24,13 +24,13 @@ public class Wobble : MonoBehaviour
     private Vector3 position;
     public Vector3 startRot;
     public Vector3 newRot;
-    private GameObject audioScritsObject;
+    private GameObject audioScriptsObject;
     private float wobbleSmooth;
     private float squeezeSmooth;
 
     private void Awake()
     {
-        audioScritsObject = GameObject.Find("AudioScripts");
+        audioScriptsObject = GameObject.Find("AudioScripts");
     }
 
     void Start()
@@ -60,19 +60,19 @@ public class Wobble : MonoBehaviour
         //play audio...
         if (this.tag == "Grass")
         {
-            audioScritsObject.GetComponent<FabricCommunicatorAudio>().PlayAudioGrass();
+            audioScriptsObject.GetComponent<FabricCommunicatorAudio>().PlayAudioGrass();
         }
         if (this.tag == "Wheat")
         {
-            audioScritsObject.GetComponent<FabricCommunicatorAudio>().PlayAudioWheat();
+            audioScriptsObject.GetComponent<FabricCommunicatorAudio>().PlayAudioWheat();
         }
         if (this.tag == "Buttercup")
         {
-            audioScritsObject.GetComponent<FabricCommunicatorAudio>().PlayAudioButtercup();
+            audioScriptsObject.GetComponent<FabricCommunicatorAudio>().PlayAudioButtercup();
         }
         if (this.tag == "Rock")
         {
-            audioScritsObject.GetComponent<FabricCommunicatorAudio>().PlayAudioRock();
+            audioScriptsObject.GetComponent<FabricCommunicatorAudio>().PlayAudioRock();
         }
 
         if (plant)
